@@ -1,0 +1,16 @@
+// Sustituto sencillo de la carga de escenas de Unity: el anfitrión construye la escena que se carga.
+using System;
+
+namespace UnityEngine.SceneManagement;
+
+public static class SceneManager
+{
+    public static Action<string> build;
+
+    public static void LoadScene(string sceneName)
+    {
+        Engine.objects.Clear();
+        Engine.coroutines.Clear();
+        build(sceneName);
+    }
+}
