@@ -58,7 +58,7 @@ public static class Time
     public static float time, deltaTime, fixedDeltaTime = 0.02f;
 }
 
-// El anfitrión pone los ejes y las teclas pulsadas en este fotograma
+// Ejes y teclas los pone el anfitrión
 public static class Input
 {
     public static Dictionary<string, float> axes = new();
