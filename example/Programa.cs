@@ -45,7 +45,7 @@ public static class Programa
             case "right": Input.axes["Horizontal"] = 1f; break;
             case "left": Input.axes["Horizontal"] = -1f; break;
             case "jump": Input.keysDown.Add(KeyCode.Space); n = 1; break;
-            case "press": Input.keysDown.Add(KeyCode.E); n = 1; break;
+            case "press": Input.keysDown.Add(KeyCode.E); n = 2; break;
             case "wait": break;
             case "quit": salida.SetActive(true); n = 1; break;
             default: return "órdenes: right N, left N, jump, press, wait N, quit";
@@ -61,7 +61,6 @@ public static class Programa
             Engine.Frame(0.02f);
     }
 
-    // Lo que cambian los trabajos de los scripts
     public static string Estado()
     {
         var a = duende.GetComponent<Animator>();

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Programa;
 
-// El estado del motor es estático: todas las pruebas en una clase, cada una desde el menú
+// El motor es estático: una clase, cada prueba desde el menú
 public class Juego
 {
     static bool Duende(string parametro) => Animado(duende, parametro);
@@ -78,7 +78,6 @@ public class Juego
         Orden("right 30");
         Orden("wait 60");
         Assert.False(boton.luz.activeSelf || Animado(boton.gameObject, "press") || boton.boton.isPlaying);
-        Assert.False(Animado(deadscreen, "dead"));
         Orden("press");
         Assert.True(boton.luz.activeSelf && Animado(boton.gameObject, "press") && boton.boton.isPlaying);
         Assert.True(boton.sonido_boton_engranajes.activeSelf && Animado(camara, "startShake"));

@@ -1,4 +1,4 @@
-// Sustituto sencillo de la carga de escenas de Unity: el anfitrión construye la escena que se carga.
+// Sustituto de la carga de escenas de Unity: la escena la construye el anfitrión.
 using System;
 
 namespace UnityEngine.SceneManagement;

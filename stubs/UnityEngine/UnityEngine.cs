@@ -35,7 +35,7 @@ public struct Color
         this.r = r; this.g = g; this.b = b; this.a = a;
     }
 
-    public static Color yellow => new Color(1f, 1f, 0f, 1f);
+    public static Color yellow => new(1f, 1f, 0f, 1f);
 }
 
 public enum KeyCode { Space, E }
@@ -67,7 +67,6 @@ public static class Input
     public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
 }
 
-// No hay quien dibuje: la línea no se ve
 public static class Debug
 {
     public static void DrawRay(Vector3 start, Vector3 dir, Color color)

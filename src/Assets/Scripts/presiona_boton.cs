@@ -10,6 +10,7 @@ public class presiona_boton : MonoBehaviour
     public List<GameObject> Engranes = new List<GameObject> (); // Engranajes que se moverán al pulsar el botón.
     public GameObject puerta; // Puerta de salida en la última escena que se habrá a modo de final de juego.
     private bool destroytextbool = false;
+    private bool pulsado = false; // La E se lee en Update
     public bool endingbool; // Este boleano sirve para que sea la última escena, de la contrario no se habrá la puerta.
     public movimiento Jugador;
 
@@ -26,18 +27,27 @@ public class presiona_boton : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (Input.GetKeyDown(KeyCode.E))
+            pulsado = true;
+
         if (destroytextbool)
         {
             destroy_text.GetComponent<TextMesh>().color = new Color(0f, 0f, 0f, 0f); // El texto guía de encima del botón se elimina para ir aumentando la dificultad de la partida
         }
     }
 
+    private void OnTriggerEnter(Collider player)
+    {
+        pulsado = false; // Lo pulsado fuera no cuenta
+    }
+
     private void OnTriggerStay(Collider player)
     {
         if (player.gameObject.CompareTag("Player"))
         {
-            if (Input.GetKeyDown(KeyCode.E))
+            if (pulsado)
             { 
+                pulsado = false;
                 if (sonido_boton_engranajes != null) 
                     sonido_boton_engranajes.SetActive(true); // Se activa el sonido de maquinaria que se hará gracias a los engranajes en movimiento
                 
