@@ -102,7 +102,6 @@ public class GameObject
         Engine.objects.Add(this);
     }
 
-    public GameObject gameObject => this;
     public void SetActive(bool value) => activeSelf = value;
     public bool CompareTag(string tag) => this.tag == tag;
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();

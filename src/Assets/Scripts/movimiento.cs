@@ -76,7 +76,7 @@ public class movimiento : MonoBehaviour {
             audioSalto.Play();
             isWalking = false;
 
-            duende.gameObject.GetComponent<Rigidbody> ().AddRelativeForce (new Vector3 (0, 250, 0)); // Añade la fuerza del salto en el eje Y
+            duende.GetComponent<Rigidbody> ().AddRelativeForce (new Vector3 (0, 250, 0)); // Añade la fuerza del salto en el eje Y
             isGrounded = false;
             duende.GetComponent<Animator>().SetBool("isjumping", true);
             duende.GetComponent<Animator>().SetBool("idle", false);
